@@ -115,8 +115,8 @@ namespace NorvaVia.ThemeBuilder {
 			System.Drawing.Size S = FullSize();
 			Bitmap Bmp = new Bitmap(S.Width,FullSize().Height);
 			String exeDir = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
-			String wDir = Path.GetDirectoryName(exeDir) + '\\';
-			String dataDir = wDir + "Data\\";
+			String wDir = Path.GetDirectoryName(exeDir) + Path.DirectorySeparatorChar;
+			String dataDir = wDir + "Data" + Path.DirectorySeparatorChar;
 			Bitmap flag = new Bitmap(dataDir + "Flag.png"); 
 			flag.MakeTransparent(Color.Black);	
 			Bitmap critial = new Bitmap(dataDir + "Critial.png"); 
