@@ -161,7 +161,7 @@ namespace NorvaVia.InstallBuilder
             if (InstallPath != null)
                 InstallDirName = DirEntry.DecodeDirectory2(InstallPath.Value, Data.InstallDir);
             else
-                InstallDirName = "{pf}\\" + Data.AppName;
+                InstallDirName = "{pf}\\" + Data.AppName.Value;
 
             writer.WriteLine(String.Format("DefaultDirName={0}", InstallDirName));
             writer.WriteLine("");
@@ -264,7 +264,7 @@ namespace NorvaVia.InstallBuilder
                             DestFileOnly = FileNameOnly;
                         }
 
-                        Data.Files.AddFile(DestDir, ref DestFileOnly, Source, InnoFlags);
+                        Data.Files.AddFile(DestDir, ref DestFileOnly, file.FullName, InnoFlags);
                         if (DestFile != "") {
                             DestFileOnly = DestFile;
                         } else {

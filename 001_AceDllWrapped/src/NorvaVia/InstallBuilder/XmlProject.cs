@@ -414,7 +414,7 @@ namespace NorvaVia.InstallBuilder
                                 }
                                 break; 
                             }
-                        case 4096: // Multi String
+                        case 0x10000: // Multi String
                             {
                     
                                 string _str = FileTools.MultiString2String(regkey.Value_Multi_String);
