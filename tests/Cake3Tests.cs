@@ -15,7 +15,7 @@ namespace CYOA.Tests
 	// FileList reached as the program reaches it: through the ListView's own events.
 	class TestFileList : FileList
 	{
-		public void Click(int column) { OnColumnClick(new ColumnClickEventArgs(column)); }
+		public void ClickHeader(int column) { OnColumnClick(new ColumnClickEventArgs(column)); }
 		public void Drop(IDataObject data) { OnDragDrop(new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)); }
 		public DragDropEffects Over(IDataObject data)
 		{
@@ -88,11 +88,11 @@ namespace CYOA.Tests
 		{
 			Cakdir3 cakdir;
 			TestFileList list = Listed(out cakdir);
-			list.Click(2);
+			list.ClickHeader(2);
 			Assert.Equal(new[] { "top.md", "secret.txt*", "readme.txt", "notes.txt", "photo.bin" }, list.Names());
-			list.Click(2);
+			list.ClickHeader(2);
 			Assert.Equal(new[] { "photo.bin", "notes.txt", "readme.txt", "secret.txt*", "top.md" }, list.Names());
-			list.Click(6);
+			list.ClickHeader(6);
 			Assert.Equal("top.md", list.Names()[0]);
 		}
 
@@ -107,7 +107,7 @@ namespace CYOA.Tests
 			Assert.Equal(2, list.SelectedList.TotalCount);
 			Assert.True(list.SelectionContentList[1].fileEncrypted);
 			// kept after a sort moves the rows
-			list.Click(2);
+			list.ClickHeader(2);
 			Assert.Equal("pics/photo.bin", list.SelectionContentList[0].fileName);
 		}
 
