@@ -97,7 +97,8 @@ namespace CYOA.Tests
             string xml = Xml(Load(Setup, Files(), Icons).Data);
             string back = Script(ViaXml(xml));
 
-            Assert.Contains("name=\"List\" value=\"one{break}two\" datatype=\"multiplestring\"", xml);
+            Assert.Contains("<characteristic type=\"HKCU\\Software\\Norva\\Lists\"><parm name=\"List\" value=\"one{break}two\" datatype=\"multiplestring\" /></characteristic>", xml);
+            Assert.Equal(xml.IndexOf("name=\"List\""), xml.LastIndexOf("name=\"List\""));
             Assert.StartsWith("[Setup]\nAppName=Norva Demo App\n", back);
             Assert.Contains("DefaultDirName={pf}\\Demo App\n", back);
             Assert.Contains("DestDir: \"{app}\\Data\"; DestFile:\"b.txt\"; Flags: \"NoSkip\"\n", back);

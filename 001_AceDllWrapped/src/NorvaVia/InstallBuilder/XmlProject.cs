@@ -393,6 +393,7 @@ namespace NorvaVia.InstallBuilder
                 for (int iregkey = 0; iregkey < Data.RegKeys.Count; iregkey++)
                 {                    
                     RegKeyEntry regkey = Data.RegKeys.RegKey((short) iregkey);
+                    if (regkey.HiveID != hive.HiveID) continue;
                     // Only these four type codes are written; a value of any other type produces
                     // no parm.
                     switch (regkey.KeyDataType)
