@@ -15,7 +15,7 @@ namespace CYOA.Tests
             "Root: HKLM; Subkey: \"Software\\Norva\"; ValueType: string; ValueName: Path; ValueData: \"{app}\\Demo.exe\"\n" +
             "Root: HKLM; Subkey: \"Software\\Norva\"; ValueType: dword; ValueName: Count; ValueData: \"42\"\n" +
             "Root: HKCU; Subkey: \"Software\\Norva\\Lists\"; ValueType: multisz; ValueName: List; ValueData: \"one{break}two\"\n" +
-            "Root: HKCU; Subkey: \"Software\\Norva\"; ValueType: binary; ValueName: Blob; ValueData: \"DEADBEEF\"\n";
+            "Root: HKCU; Subkey: \"Software\\Norva\"; ValueType: binary; ValueName: Blob; ValueData: \"DEADBEEF05\"\n";
 
         /// <summary>
         /// Temp folder of the source files: Demo.exe, data\a.txt, data\b.txt and lib\helper.dll.
@@ -105,6 +105,24 @@ namespace CYOA.Tests
             Assert.Contains("DestDir: \"{Windows}\"; DestFile:\"helper.dll\"; Flags: \"Shared\"\n", back);
             Assert.Contains("[Icons]\n" + Icons, back);
             Assert.EndsWith("[Registry]\n\n", back);
+        }
+
+        [Fact]
+        public void EmptyEntryValuesAndLongerFlagNamesAreRead() {
+            string back = Script(ViaBinary(Load("AppName=Demo\n",
+                "Source: \"" + dir + "\\Demo.exe\"; DestDir: \"{app}\"; Flags: \"NoOverwriteIfNewer\"\n",
+                "Name: \"{Programs}\\Demo\"; Filename: \"{app}\\Demo.exe\"; WorkingDir:\n").Data));
+
+            Assert.Contains("DestFile:\"Demo.exe\"; Flags: \"NoOverwriteIfNewer\"\n", back);
+            Assert.Contains("[Icons]\nName: \"{Programs}\\Demo.lnk\"", back);
+        }
+
+        [Fact]
+        public void XmlOfAProjectWithAnEmptyInstallDir() {
+            string xml = Xml(Load("AppName=Demo\nDefaultDirName=\n", Files(), Icons).Data);
+
+            Assert.Contains("<characteristic type=\"%InstallDir%\\Data\" translation=\"install\"><characteristic type=\"MakeDir\" />", xml);
+            Assert.Contains("<parm name=\"Source\" value=\"%InstallDir%\\Demo.exe\" translation=\"install\" />", xml);
         }
 
         [Fact]

@@ -50,7 +50,7 @@ namespace NorvaVia.InstallBuilder
 
         /// <summary>
         /// Remove Comments from a string eg: Color = $00008000 // Greenish
-        /// would output 'Color = $00008000'
+        /// would output 'Color = $00008000'; a // inside quotes, as in a URL, is kept
         /// ; prefix line are fully commented
         /// </summary>
         /// <param name="input">Line string</param>
@@ -61,6 +61,7 @@ namespace NorvaVia.InstallBuilder
             }
 
             int n = input.IndexOf("//");
+            while (n != -1 && input.Substring(0, n).Split('"').Length % 2 == 0) n = input.IndexOf("//", n + 2);
             if (n != -1) {
                 return input.Substring(0,n).Trim();
             }
@@ -120,8 +121,8 @@ namespace NorvaVia.InstallBuilder
                 String setupLine = (String)Setup[index];
 
                 if (setupLine.IndexOf("=") != -1) {
-                    String prefix = setupLine.Substring(0, setupLine.IndexOf("="));
-                    String suffix = setupLine.Substring(prefix.Length + 1, setupLine.Length - prefix.Length - 1);
+                    String prefix = setupLine.Substring(0, setupLine.IndexOf("=")).Trim();
+                    String suffix = setupLine.Substring(setupLine.IndexOf("=") + 1).Trim();
 
                     if (prefix.ToLower() == "appname") {
                         Data.AppName.Value = suffix;
@@ -181,8 +182,8 @@ namespace NorvaVia.InstallBuilder
                 if (t.Length >=2) {
                     String tName = t[0].Trim().ToLower();
                     String tValue = t[1].Trim();
-                    if (tValue[0] == '"') {
-                        tValue = tValue.Substring(1, tValue.Length - 2);
+                    if (tValue.StartsWith("\"")) {
+                        tValue = tValue.Substring(1, Math.Max(tValue.Length - 2, 0));
                     }
                     Entry.Add(tName, tValue);
                 }
@@ -224,7 +225,7 @@ namespace NorvaVia.InstallBuilder
                     if (Flags.IndexOf("noskip") > -1) {
                         //NoSkip
                         InnoFlags = 0x00000002;
-                    } else if (Flags.IndexOf("nooverwrite") > -1) {
+                    } else if (Flags.IndexOf("nooverwrite") > -1 && Flags.IndexOf("nooverwriteifnewer") == -1) {
                         //NoOverwrite
                         InnoFlags = 0x00000010;
                     } else if (Flags.IndexOf("overwriteifexists") > -1) {
@@ -465,7 +466,7 @@ namespace NorvaVia.InstallBuilder
                         foreach (Byte b in item.Value_Binary) {
                             Valuedata += Convert.ToString(b, 16).ToUpper();
                             if (Valuedata.Length % 2 == 1) {
-                                Valuedata += "0";
+                                Valuedata = Valuedata.Insert(Valuedata.Length - 1, "0");
                             }
                         }
                         break;

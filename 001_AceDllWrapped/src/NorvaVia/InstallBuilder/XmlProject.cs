@@ -168,13 +168,14 @@ namespace NorvaVia.InstallBuilder
                 DirEntry dir = Data.Dirs.Dir((short)idir);
                 // Every occurrence of the install folder's text becomes the %InstallDir% token,
                 // e.g. with InstallDir "\Program Files\App" the folder "\Program Files\App\Data"
-                // becomes "%InstallDir%\Data".
-                string DirName = Data.Strings.ParseString(dir.Value).Replace(Data.InstallDir, "%InstallDir%");
+                // becomes "%InstallDir%\Data". An empty InstallDir leaves the folder as it is.
+                string DirName = Data.Strings.ParseString(dir.Value);
+                if (Data.InstallDir != "") DirName = DirName.Replace(Data.InstallDir, "%InstallDir%");
                 WriteElement(writer, "characteristic", new string[] { "type", "translation" }, new string[] { DirName, "install" }, false);
+                WriteElement(writer, "characteristic", new string[] { "type" }, new string[] { "MakeDir" }, true); 
                 for (int ifile = 0; ifile < Data.Files.Count; ifile++)
                 {
                     FileEntry file = Data.Files.File((short)ifile);
-                    WriteElement(writer, "characteristic", new string[] { "type" }, new string[] { "MakeDir" }, true); 
                     if (file.DirID == dir.DirID)
                     {
                         WriteElement(writer, "characteristic", new string[] { "type", "translation" }, new string[] { file.Value, "install" }, false);
@@ -221,6 +222,7 @@ namespace NorvaVia.InstallBuilder
                     // its file name, e.g. "%InstallDir%\app.exe".
                     string source = string.Format("{1}\\{2}",
                         (int)link.LinkBaseDir,
+                        Data.InstallDir == "" ? Data.Strings.ParseString(linktargetdir.Value) :
                         Data.Strings.ParseString(linktargetdir.Value).Replace(Data.InstallDir, "%InstallDir%"), linktarget.Value);
                     WriteParam(writer, "Source", source, "translation", "install");
 

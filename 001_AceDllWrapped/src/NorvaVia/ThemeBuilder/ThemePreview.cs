@@ -190,6 +190,7 @@ namespace NorvaVia.ThemeBuilder {
 					new RectangleF(0,backGroundRect().Top,startMenuBitmap.Width * Multiplier,startMenuBitmap.Height * Multiplier)
 					,new Rectangle(0,0,startMenuBitmap.Width,startMenuBitmap.Height)
 					,GraphicsUnit.Pixel);
+					startMenuBitmap.Dispose();
 				}
 			} finally {
 				flag.Dispose();
