@@ -58,6 +58,7 @@ namespace CYOA
 			// event wireup
 			ColumnClick += FileList_ColumnClick;
 			SelectedIndexChanged += FileList_SelectedIndexChanged;
+			VirtualItemsSelectionRangeChanged += FileList_SelectedIndexChanged;
 			RetrieveVirtualItem += FileList_RetrieveVirtualItem;
 			ItemDrag += FileList_ItemDrag;
 			QueryContinueDrag += FileList_QueryContinueDrag;
@@ -171,7 +172,7 @@ namespace CYOA
 			item.ImageIndex = iconDispenser[ext].Id;
 			item.SubItems.Add(iconDispenser[ext].Type);
 			item.SubItems.Add(Utils.SizeInK(ct.fileSize));
-			item.SubItems.Add(ct.fileTime.ToString("dd MMM yyyy [hh:mm]"));
+			item.SubItems.Add(ct.fileTime.ToString("dd MMM yyyy [HH:mm]"));
 			item.SubItems.Add(Utils.SizeInK(ct.filePackedSize));
 
 			// ratio?
