@@ -40,7 +40,7 @@ namespace NorvaVia.InstallBuilder
             for (int index = 0; index < Data.RegKeys.Count; index++) {
                 RegKeyEntry item = Data.RegKeys.RegKey((short)index);
                 RegHiveEntry hiveItem = Data.RegHives.ID(item.HiveID);
-                string HiveRoot = Convert.ToString((RegistryRoot)hiveItem.HiveRoot);
+                string HiveRoot = Convert.ToString(hiveItem.HiveRoot);
                 string HiveName = Data.Strings.ParseString(hiveItem.Value);
                 string KeyName = item.KeyName;
                 string KeyValue = item.DebugValue;
@@ -53,10 +53,10 @@ namespace NorvaVia.InstallBuilder
                 FileEntry iconFile = Data.Files.ID(item.LinkTargetID);
                 DirEntry iconDir = Data.Dirs.ID(iconFile.DirID);
 
-                string BaseDir = Convert.ToString((PPC30)item.LinkBaseDir);
+                string BaseDir = Convert.ToString(item.LinkBaseDir);
                 string IconName = Data.Strings.ParseString(item.Value);
                 string IconDir = Data.Strings.ParseString(iconDir.Value) + "\\" + iconFile.Value;
-                string IconType = Convert.ToString((LinkType)item.LinkTargetType);
+                string IconType = Convert.ToString(item.LinkTargetType);
             }
         }
 	}

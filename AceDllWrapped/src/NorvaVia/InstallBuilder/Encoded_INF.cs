@@ -185,7 +185,7 @@ namespace NorvaVia.InstallBuilder
             for (int index = 0; index < Data.RegHives.Count; index++) {
                 RegHiveEntry item = Data.RegHives.RegHive((short)index);
                 FileTools.WriteInt16(writer, item.HiveID);
-                FileTools.WriteInt16(writer, (short)(int)(item.HiveRoot));
+                FileTools.WriteInt16(writer, (short)item.HiveRoot);
                 FileTools.WriteInt16(writer, item.HiveUnknown);
                 FileTools.WriteInt16(writer, item.ValueLength);
                 for (int i = 0; i < item.ValueLength / 2; i++) {
@@ -327,9 +327,9 @@ namespace NorvaVia.InstallBuilder
                 LinkEntry item = Data.Links.Link((short)index);
                 FileTools.WriteInt16(writer, item.LinkID);
                 FileTools.WriteInt16(writer, item.LinkUnknown);
-                FileTools.WriteInt16(writer, (short)((int)item.LinkBaseDir));
+                FileTools.WriteInt16(writer, (short)item.LinkBaseDir);
                 FileTools.WriteInt16(writer, item.LinkTargetID);
-                FileTools.WriteInt16(writer, (short)((int)item.LinkTargetType));
+                FileTools.WriteInt16(writer, (short)item.LinkTargetType);
                 FileTools.WriteInt16(writer, item.ValueLength);
                 for (int i = 0; i < item.ValueLength / 2; i++) {
                     FileTools.WriteInt16(writer, item.Value[i]);

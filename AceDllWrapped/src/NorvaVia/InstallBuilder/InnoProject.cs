@@ -176,7 +176,7 @@ namespace NorvaVia.InstallBuilder
         public static Hashtable ReadEntry(String line) {
             Hashtable Entry = new Hashtable();
 
-            string [] Properity = line.Split((char) ';');
+            string [] Properity = line.Split(';');
             foreach (String p in Properity) {
                 String[] t = p.Split(new char[] { ':' }, 2);
                 if (t.Length >=2) {
@@ -446,7 +446,7 @@ namespace NorvaVia.InstallBuilder
                 RegKeyEntry item = Data.RegKeys.RegKey((short)index);
                 RegHiveEntry HiveEntry = Data.RegHives.ID(item.HiveID);
 
-                string Root = Convert.ToString((RegistryRoot)HiveEntry.HiveRoot);
+                string Root = Convert.ToString(HiveEntry.HiveRoot);
                 string ValueType = Convert.ToString((KeyDataType)item.KeyDataType).Substring(1);
                 string Valuename = item.KeyName;
                 string Subkey = Data.Strings.ParseString(HiveEntry.Value);

@@ -220,8 +220,7 @@ namespace NorvaVia.InstallBuilder
                     WriteElement(writer, "characteristic", new string[] { "type" }, new string[] { "Shortcut" }, false );              
                     // Source is the target's folder path, with the same token swap, followed by
                     // its file name, e.g. "%InstallDir%\app.exe".
-                    string source = string.Format("{1}\\{2}",
-                        (int)link.LinkBaseDir,
+                    string source = string.Format("{0}\\{1}",
                         Data.InstallDir == "" ? Data.Strings.ParseString(linktargetdir.Value) :
                         Data.Strings.ParseString(linktargetdir.Value).Replace(Data.InstallDir, "%InstallDir%"), linktarget.Value);
                     WriteParam(writer, "Source", source, "translation", "install");
@@ -353,10 +352,9 @@ namespace NorvaVia.InstallBuilder
         }
         void ReadFileIconSection(XmlReader reader)
         {
-            string type = reader.GetAttribute("type");
             // The folder keeps its written form, so a path like "%InstallDir%\Data" is passed on
             // with the token unexpanded.
-            string dir = type;
+            string dir = reader.GetAttribute("type");
             XmlReader r = reader.ReadSubtree();
             while (r.Read())
             {
@@ -420,8 +418,7 @@ namespace NorvaVia.InstallBuilder
                         case 0x10000: // Multi String
                             {
                     
-                                string _str = FileTools.MultiString2String(regkey.Value_Multi_String);
-                                WriteParam(writer, regkey.KeyName, _str,
+                                WriteParam(writer, regkey.KeyName, FileTools.MultiString2String(regkey.Value_Multi_String),
                                     "datatype", "multiplestring");
                                 break;
                             }

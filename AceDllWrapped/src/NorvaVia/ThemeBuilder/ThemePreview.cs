@@ -34,7 +34,7 @@ namespace NorvaVia.ThemeBuilder {
         /// "Start" so every bar label shares one baseline.
         /// </summary>
         private System.Single centreY(Graphics g){
-            return (float)(this.barHeight - g.MeasureString("Start",mainFont).Height) / 2;
+            return (this.barHeight - g.MeasureString("Start",mainFont).Height) / 2;
         }
 
         /// <summary>
@@ -112,8 +112,7 @@ namespace NorvaVia.ThemeBuilder {
         /// assembly, and a missing file throws before any drawing.
         /// </summary>
         public Bitmap previewBitmap(System.Boolean startMenu){
-			System.Drawing.Size S = FullSize();
-			Bitmap Bmp = new Bitmap(S.Width,FullSize().Height);
+			Bitmap Bmp = new Bitmap(FullSize().Width,FullSize().Height);
 			String exeDir = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
 			String wDir = Path.GetDirectoryName(exeDir) + Path.DirectorySeparatorChar;
 			String dataDir = wDir + "Data" + Path.DirectorySeparatorChar;
