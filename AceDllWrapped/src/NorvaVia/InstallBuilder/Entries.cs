@@ -44,8 +44,8 @@ namespace NorvaVia.InstallBuilder
             NoDateCheck = 0x40000000
         }
 
-        const uint SelfRegister = 0x10000000;
-        const uint Shared = 0x80000000;
+        public const uint SelfRegister = 0x10000000;
+        public const uint Shared = 0x80000000;
 
         public short FileID;
         public short DirID;

@@ -223,27 +223,23 @@ namespace NorvaVia.InstallBuilder
 
                     //Note: Encoded inno does not support full inno flags
                     if (Flags.IndexOf("noskip") > -1) {
-                        //NoSkip
-                        InnoFlags = 0x00000002;
+                        InnoFlags = (uint)FileEntry.FileEntryType.NoSkip;
                     } else if (Flags.IndexOf("nooverwrite") > -1 && Flags.IndexOf("nooverwriteifnewer") == -1) {
-                        //NoOverwrite
-                        InnoFlags = 0x00000010;
+                        InnoFlags = (uint)FileEntry.FileEntryType.NoOverwrite;
                     } else if (Flags.IndexOf("overwriteifexists") > -1) {
-                        InnoFlags = 0x00000400;
+                        InnoFlags = (uint)FileEntry.FileEntryType.OverwriteIfExists;
                     } else if (Flags.IndexOf("nooverwriteifnewer") > -1) {
-                        InnoFlags = 0x20000000;
+                        InnoFlags = (uint)FileEntry.FileEntryType.NoOverwriteIfNewer;
                     } else if (Flags.IndexOf("nodatecheck") > -1) {
-                        InnoFlags = 0x40000000;
+                        InnoFlags = (uint)FileEntry.FileEntryType.NoDateCheck;
                     }
 
                     if (Flags.IndexOf("selfregister") > -1) {
-                        //SelfRegister
-                        InnoFlags += 0x10000000;
+                        InnoFlags += FileEntry.SelfRegister;
                     }
 
                     if (Flags.IndexOf("shared") > -1) {
-                        //Shared
-                        InnoFlags += 0x80000000;
+                        InnoFlags += FileEntry.Shared;
                     }
 
                     //At least one file found

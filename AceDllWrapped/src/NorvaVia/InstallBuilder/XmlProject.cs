@@ -306,17 +306,17 @@ namespace NorvaVia.InstallBuilder
                                         // Flags are added, not or-ed, so a parm counts once per
                                         // occurrence. WarnIfSkip, Shared and SelfRegister, once
                                         // each, give 0x90000002.
-                                        flag += 0x2u;   
+                                        flag += (uint)FileEntry.FileEntryType.NoSkip;   
                                         break;
                                     }
                                 case "Shared":
                                     {
-                                        flag += 0x80000000u;   
+                                        flag += FileEntry.Shared;   
                                         break;
                                     }
                                 case "SelfRegister":
                                     {
-                                        flag += 0x10000000u;   
+                                        flag += FileEntry.SelfRegister;   
                                         break;
                                     }
                             }
@@ -396,9 +396,9 @@ namespace NorvaVia.InstallBuilder
                     if (regkey.HiveID != hive.HiveID) continue;
                     // Only these four type codes are written; a value of any other type produces
                     // no parm.
-                    switch (regkey.KeyDataType)
+                    switch ((RegistryDataType)regkey.KeyDataType)
                     {
-                        case 0: // STRING
+                        case RegistryDataType.REG_SZ:
                             {
                                 // Only a value equal to %InstallDir%, in any letter case, gets
                                 // translation="install"; a longer string containing it does not.
@@ -415,14 +415,14 @@ namespace NorvaVia.InstallBuilder
                                 }
                                 break; 
                             }
-                        case 0x10000: // Multi String
+                        case RegistryDataType.REG_MULTI_SZ:
                             {
                     
                                 WriteParam(writer, regkey.KeyName, FileTools.MultiString2String(regkey.Value_Multi_String),
                                     "datatype", "multiplestring");
                                 break;
                             }
-                        case 0x1: // Binary
+                        case RegistryDataType.REG_BINARY:
                                 {
                                     // Bytes are stored as Base64, e.g. 01 02 03 become "AQID".
                                     string b64 = Convert.ToBase64String(regkey.Value_Binary);
@@ -430,7 +430,7 @@ namespace NorvaVia.InstallBuilder
                                         "datatype", "binary");
                                     break;
                                 }
-                        case 0x10001: // DWORD
+                        case RegistryDataType.REG_DWORD:
                             {
                                 WriteParam(writer, regkey.KeyName, Convert.ToString(
                                    regkey.Value_DWORD), "datatype", "integer");
