@@ -77,7 +77,7 @@ namespace NorvaVia.InstallBuilder
         /// <param name="reader">Input file stream</param>
         public void ReadSections(StreamReader reader) {
 
-            ArrayList ListBox = Unknown;
+            ArrayList CurrentSection = Unknown;
 
             //clear list
             Setup.Clear();
@@ -92,23 +92,23 @@ namespace NorvaVia.InstallBuilder
 
                 //Select List
                 if (sValue== "[setup]" ) {
-                    ListBox = Setup;
+                    CurrentSection = Setup;
                 } else
                     if (sValue == "[files]" ) {
-                        ListBox = Files;
+                        CurrentSection = Files;
                     } else
                         if (sValue== "[icons]" ) {
-                            ListBox = Icons;
+                            CurrentSection = Icons;
                         } else
                             if (sValue== "[registry]" ) {
-                                ListBox = Registry;
+                                CurrentSection = Registry;
                             } else
                                 //Create new pathway when it's a new section
                                 if (IsSection(sValue)) {
-                                    ListBox = Unknown;
+                                    CurrentSection = Unknown;
                                 } else {
                                     //Add
-                                    ListBox.Add(value);
+                                    CurrentSection.Add(value);
                                 }
             }
         }
@@ -335,16 +335,16 @@ namespace NorvaVia.InstallBuilder
                 }
 
                 if (IconName != "" && FileName != "") {
-                    string Fnone = DirEntry.EncodeDirectory(FileName, Data.InstallDir);
+                    string TargetFile = DirEntry.EncodeDirectory(FileName, Data.InstallDir);
                     //modify installation path '{app}' string
-                    Fnone = DirEntry.EncodeDirectory(Fnone, Data.InstallDir);
-                    short FnoneID = Data.Files.File(Fnone).FileID;
+                    TargetFile = DirEntry.EncodeDirectory(TargetFile, Data.InstallDir);
+                    short TargetFileID = Data.Files.File(TargetFile).FileID;
 
-                    if (FnoneID != 0) {
+                    if (TargetFileID != 0) {
                         String IconPath;   
                         PPC30 IconBaseDir;
                         IconPath = DirEntry.DecodeDirectory(IconName, "!@#$", out IconBaseDir);
-                        Data.Links.AddLink(IconBaseDir, LinkType.file, FnoneID, IconPath);
+                        Data.Links.AddLink(IconBaseDir, LinkType.file, TargetFileID, IconPath);
                     } else {
                         throw new FormatException(FileName + " Not found in file section.");
                     }

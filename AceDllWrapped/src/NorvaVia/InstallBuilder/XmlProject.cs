@@ -337,11 +337,11 @@ namespace NorvaVia.InstallBuilder
                             // output every file is added before any shortcut is read.
                             case "Shortcut":
                                 {
-                                    short x = Data.Files.File(filename).FileID; 
+                                    short targetFileID = Data.Files.File(filename).FileID; 
                                     PPC30 dest;
-                                    string dir2 = DirEntry.DecodeDirectory(type, "!@#$", out dest);
+                                    string linkPath = DirEntry.DecodeDirectory(type, "!@#$", out dest);
 
-                                    Data.Links.AddLink(dest, LinkType.file, x, dir2); 
+                                    Data.Links.AddLink(dest, LinkType.file, targetFileID, linkPath); 
 
                                     break;
                                 }

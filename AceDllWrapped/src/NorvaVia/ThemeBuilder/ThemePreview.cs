@@ -89,20 +89,20 @@ namespace NorvaVia.ThemeBuilder {
 			if (j == 0)
 				j = 1;
 			// Adding 1 keeps the truncated float size from clipping the text.
-			Bitmap T = new Bitmap((int)res.Width + 1,(int)res.Height + 1); 
-			Graphics G = Graphics.FromImage(T); 
+			Bitmap textBitmap = new Bitmap((int)res.Width + 1,(int)res.Height + 1); 
+			Graphics textGraphics = Graphics.FromImage(textBitmap); 
 			try {
-				G.FillRectangle(new SolidBrush(Color.White),new Rectangle(0,0,(int)res.Width + 1,(int)res.Height + 1)); 
-				G.DrawString(aText,aFont,new SolidBrush(Color.Black),new PointF(0,0)); 
+				textGraphics.FillRectangle(new SolidBrush(Color.White),new Rectangle(0,0,(int)res.Width + 1,(int)res.Height + 1)); 
+				textGraphics.DrawString(aText,aFont,new SolidBrush(Color.Black),new PointF(0,0)); 
 				for (int i = (int)res.Width - 1; i > 0; i -= j)
 					for (int s = (int)res.Height - 1; s > 0; s--)
-						if (T.GetPixel(i,s).R < 200)
+						if (textBitmap.GetPixel(i,s).R < 200)
 							return new SizeF(i,res.Height);
 			} catch {
 				return res;
 			} finally {
-				G.Dispose();
-				T.Dispose();
+				textGraphics.Dispose();
+				textBitmap.Dispose();
 			}
 			return res;
 		}
@@ -113,8 +113,8 @@ namespace NorvaVia.ThemeBuilder {
         /// </summary>
         public Bitmap previewBitmap(System.Boolean startMenu){
 			Bitmap Bmp = new Bitmap(FullSize().Width,FullSize().Height);
-			String exeDir = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
-			String wDir = Path.GetDirectoryName(exeDir) + Path.DirectorySeparatorChar;
+			String assemblyPath = Assembly.GetExecutingAssembly().GetModules()[0].FullyQualifiedName;
+			String wDir = Path.GetDirectoryName(assemblyPath) + Path.DirectorySeparatorChar;
 			String dataDir = wDir + "Data" + Path.DirectorySeparatorChar;
 			Bitmap flag = new Bitmap(dataDir + "Flag.png"); 
 			flag.MakeTransparent(Color.Black);	
