@@ -310,10 +310,9 @@ namespace CYOA
 		CakDataObject dataObj;
 		private void FileList_ItemDrag(object sender, ItemDragEventArgs e)
 		{
-			string[] Select = SelectionList;
 			// Kept in a field so that QueryContinueDrag can flag this same object when the drop
 			// completes.
-			dataObj = new CakDataObject(cakdir.ArchiveName, Select, cakdir.ExtractOptions.password);
+			dataObj = new CakDataObject(cakdir.ArchiveName, SelectionList, cakdir.ExtractOptions.password);
 			dataObj.SetData(DataFormats.FileDrop, dataObj.TempFilenameList());
 			dataObj.SetData("Preferred DropEffect", DragDropEffects.Move);
 			dataObj.SetData("InShellDragLoop", 1);
